@@ -403,7 +403,7 @@ public class PowerUps : MonoBehaviour
             upper_bound_restlessearner = upper_bound_restlessearner + 12;
 		}
 
-        restless_earner_text.text = "SPINNER SPEEDER(" + restless_earner_count + ")";
+        restless_earner_text.text = "RESTLESS EARNER(" + restless_earner_count + ")";
 		restLessearner_status_text.text = lower_bound_restlessearner.ToString() + " - " + upper_bound_restlessearner.ToString();
 		restLessearner_count_text.text = Test.SetNum(coins_needed_for_restlessEarner);
 		coin_count_text.text = Test.SetNum(total_coins);

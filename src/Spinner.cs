@@ -224,6 +224,28 @@ public class Spinner : MonoBehaviour
             PlayerPrefs.SetString("PreviousEnumUpgrade", Upgrade.one.ToString());
             upgradeStatus = Upgrade.one;
         }
+
+        // Music is on unless a saved setting turns it off.
+        ismusic = !PlayerPrefs.HasKey("Music") || PlayerPrefs.GetInt("Music") == 1;
+        // The speed cap and drag are seeded here so that upgrades bought before the first swipe
+        // start from them.
+        AngularVelocity();
+        AngularDrag();
+
+        if (!PlayerPrefs.HasKey("CurrentSpriteNum"))
+        {
+            PlayerPrefs.SetInt("CurrentSpriteNum", 1);
+        }
+        // Designs below the saved sprite number were unlocked by earlier level-ups.
+        for (int i = 0; i < PlayerPrefs.GetInt("CurrentSpriteNum") - 1 && i < FidgetList.instance.question_img_list.Count; i++)
+        {
+            FidgetList.instance.question_img_list[i].GetComponent<Image>().sprite = FidgetList.instance.fidget_img_list[i].GetComponent<Image>().sprite;
+            FidgetList.instance.question_img_list[i].GetComponent<Button>().interactable = true;
+        }
+        if (PlayerPrefs.HasKey("ValueForScroll"))
+        {
+            content.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(PlayerPrefs.GetFloat("ValueForScroll"), 0, 0);
+        }
     }
     bool isBest;
     void Update()
