@@ -196,15 +196,19 @@ public class Game
     {
         var shown = screen.Where(o => o.activeInHierarchy).ToList();
         var lines = new StringBuilder();
+        var others = new List<string>();
         foreach (var go in shown)
         {
-            if (go.GetComponent<Text>() != null)
-                lines.AppendLine(go.name + ": " + go.GetComponent<Text>().text);
-            else if (go.GetComponent<Slider>() != null)
-                lines.AppendLine(go.name + ": " + go.GetComponent<Slider>().value + "/" + go.GetComponent<Slider>().maxValue);
+            var label = go.GetComponent<Text>();
+            var slider = go.GetComponent<Slider>();
+            if (label != null)
+                lines.AppendLine(go.name + ": " + label.text);
+            else if (slider != null)
+                lines.AppendLine(go.name + ": " + slider.value + "/" + slider.maxValue);
+            else
+                others.Add(go.GetComponent<Button>()?.interactable == false ? go.name + "(off)" : go.name);
         }
-        var others = shown.Where(o => o.GetComponent<Text>() == null && o.GetComponent<Slider>() == null);
-        lines.AppendLine("shown: " + string.Join(" ", others.Select(o => o.GetComponent<Button>()?.interactable == false ? o.name + "(off)" : o.name)));
+        lines.AppendLine("shown: " + string.Join(" ", others));
         return lines.ToString();
     }
 
@@ -213,9 +217,14 @@ public class Game
         Engine.log = new StreamWriter("Player.log");
         var game = new Game();
         Console.WriteLine(game.Run("help").TrimEnd());
-        string line;
-        while (Prompt() && (line = Console.ReadLine()) != null)
+        while (true)
         {
+            // A prompt for typed input; none for input piped in.
+            if (!Console.IsInputRedirected)
+                Console.Write("> ");
+            var line = Console.ReadLine();
+            if (line == null)
+                break;
             try
             {
                 Console.Write(game.Run(line));
@@ -227,13 +236,5 @@ public class Game
         }
         PlayerPrefs.Save();
         Engine.log.Close();
-    }
-
-    /// <summary>A prompt for typed input; none for input piped in.</summary>
-    private static bool Prompt()
-    {
-        if (!Console.IsInputRedirected)
-            Console.Write("> ");
-        return true;
     }
 }

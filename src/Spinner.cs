@@ -239,8 +239,7 @@ public class Spinner : MonoBehaviour
         // Designs below the saved sprite number were unlocked by earlier level-ups.
         for (int i = 0; i < PlayerPrefs.GetInt("CurrentSpriteNum") - 1 && i < FidgetList.instance.question_img_list.Count; i++)
         {
-            FidgetList.instance.question_img_list[i].GetComponent<Image>().sprite = FidgetList.instance.fidget_img_list[i].GetComponent<Image>().sprite;
-            FidgetList.instance.question_img_list[i].GetComponent<Button>().interactable = true;
+            UnlockDesign(i);
         }
         if (PlayerPrefs.HasKey("ValueForScroll"))
         {
@@ -1175,14 +1174,21 @@ public class Spinner : MonoBehaviour
         }
         music.GetComponent<AudioSource>().PlayOneShot(gift2_clip);
         FidgetList.instance.question_img_list[current_image_sprite_num - 1].GetComponent<Animator>().Play("question");
-        FidgetList.instance.question_img_list[current_image_sprite_num - 1].GetComponent<Image>().sprite = FidgetList.instance.fidget_img_list[current_image_sprite_num - 1].GetComponent<Image>().sprite;
-        FidgetList.instance.question_img_list[current_image_sprite_num - 1].GetComponent<Button>().interactable = true;
+        UnlockDesign(current_image_sprite_num - 1);
         level_num_text.text = "Level " + PlayerPrefs.GetInt("LevelNum");
         current_spins_for_level_clear = 0;
         PlayerPrefs.SetInt("CurrentSpinsCount", current_spins_for_level_clear);
         PlayerPrefs.SetInt("TotalSpinsForLevelClear", total_spins_for_level_clear + 100);
         total_spins_slider.gameObject.SetActive(true);
         level_up_btn.SetActive(false);
+    }
+    /// <summary>
+    /// Shows the design's image on its question button and makes the button choosable.
+    /// </summary>
+    void UnlockDesign(int index)
+    {
+        FidgetList.instance.question_img_list[index].GetComponent<Image>().sprite = FidgetList.instance.fidget_img_list[index].GetComponent<Image>().sprite;
+        FidgetList.instance.question_img_list[index].GetComponent<Button>().interactable = true;
     }
     public GameObject content;
    private int current_sprite_num;
