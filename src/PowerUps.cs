@@ -104,9 +104,8 @@ public class PowerUps : MonoBehaviour
 		}
 
 		total_coins = PlayerPrefs.GetInt("CoinCount");
-		// Strictly greater: with exactly the price in coins the button stays off, so coins never
-		// go below zero through this button.
-		if(total_coins > coins_needed_for_spin_speeder) {
+		// The price itself is enough, so coins never go below zero through this button.
+		if(total_coins >= coins_needed_for_spin_speeder) {
 			spinner_speeder_status_btn.GetComponent<Button>().interactable = true;
             spin_btn_arrow.SetActive(true);
 
@@ -235,8 +234,8 @@ public class PowerUps : MonoBehaviour
 		}
 		total_coins = PlayerPrefs.GetInt("CoinCount");
 
-		// Same strict comparison as the spinner button: the price itself is not enough.
-		if(total_coins > coins_needed_for_greesed_wheel) {
+		// Same comparison as the spinner button: the price itself is enough.
+		if(total_coins >= coins_needed_for_greesed_wheel) {
             greesed_wheels_status_btn.GetComponent<Button>().interactable = true;
             greese_btn_arrow.SetActive(true);
         }
@@ -332,7 +331,7 @@ public class PowerUps : MonoBehaviour
 		}
 		
 		total_coins = PlayerPrefs.GetInt("CoinCount");
-		if(total_coins > coins_needed_for_restlessEarner) {
+		if(total_coins >= coins_needed_for_restlessEarner) {
             restless_earner_status_btn.GetComponent<Button>().interactable = true;
             time_btn_arrow.SetActive(true);
         }

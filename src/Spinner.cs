@@ -1046,8 +1046,8 @@ public class Spinner : MonoBehaviour
     {
         nrOfRotations = 0;
         swipe_count = 0;
-        // Sets the next session's slider range to the saved best plus 20.
-        slider.maxValue = (PlayerPrefs.GetInt("BestScore") + 20);
+        // Sets the next session's slider range as at start: the saved best plus 20 above 40, else 50.
+        slider.maxValue = PlayerPrefs.GetInt("BestScore") > maxcoins ? PlayerPrefs.GetInt("BestScore") + 20 : 50;
     }
     IEnumerator DestroyCoin(GameObject go)
     {

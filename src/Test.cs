@@ -106,15 +106,15 @@ public class Test : MonoBehaviour {
 		// decimals round, so 1999 shows as "2.00K".
 		if (num.ToString ().Length > 6) {
 			string a = (num / 1000000) + "." + (num % 1000000).ToString ("D6");
-			double f=double.Parse(a);
+			double f=double.Parse(a, System.Globalization.CultureInfo.InvariantCulture);
 			return f.ToString ("f2") + "M";
 		} else if (num.ToString ().Length > 5) {
 			string a = (num / 100000) + "." + (num % 100000).ToString ("D5");
-			double f=double.Parse(a);
+			double f=double.Parse(a, System.Globalization.CultureInfo.InvariantCulture);
 			return f.ToString ("f2") + "L";
 		} else if (num.ToString ().Length > 3) {
 			string a = (num / 1000) + "." + (num % 1000).ToString ("D3");
-			double f=double.Parse(a);
+			double f=double.Parse(a, System.Globalization.CultureInfo.InvariantCulture);
 			return f.ToString ("f2") + "K";
 		} else {
 			return num + "";

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -35,6 +36,15 @@ public class GameTests
         Assert.Equal("1.23K", Test.SetNum(1234));
         Assert.Equal("1.23L", Test.SetNum(123456));
         Assert.Equal("1.23M", Test.SetNum(1234567));
+
+        // Where the comma is the decimal separator and the dot groups digits.
+        var culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        culture.NumberFormat.NumberDecimalSeparator = ",";
+        culture.NumberFormat.NumberGroupSeparator = ".";
+        var saved = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = culture;
+        try { Assert.Equal("1,23K", Test.SetNum(1234)); }
+        finally { CultureInfo.CurrentCulture = saved; }
     }
 
     [Fact]
@@ -154,13 +164,13 @@ public class GameTests
     }
 
     [Fact]
-    public void UpgradeStaysOffWhenTheCoinsOnlyEqualThePrice()
+    public void UpgradeStaysOffBelowThePrice()
     {
-        PlayerPrefs.SetInt(Tags.CoinCount, 10);
+        PlayerPrefs.SetInt(Tags.CoinCount, 9);
         var game = Play("wait 0.1", "click spinner_speeder_status_btn");
         Assert.False(game.power_ups.spinner_speeder_status_btn.interactable);
         Assert.False(Shown(game, "spin_btn_arrow"));
-        Assert.Equal(10, PlayerPrefs.GetInt(Tags.CoinCount));
+        Assert.Equal(9, PlayerPrefs.GetInt(Tags.CoinCount));
     }
 
     [Fact]
