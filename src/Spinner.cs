@@ -1,11 +1,7 @@
 using System.Collections;
-using System.Collections.Generic;
-using System.Text;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System;
-using System.Security.Cryptography;
 
 /// <summary>
 /// Drives one spinning session: swipes add torque to the spinner's Rigidbody, whole turns are
