@@ -160,9 +160,9 @@ public class PowerUps : MonoBehaviour
         if (coins_needed_for_spin_speeder == 10) {
             coins_needed_for_spin_speeder = 90;
         } else if (coins_needed_for_spin_speeder > 10000) {
-            coins_needed_for_spin_speeder = (int)((float)coins_needed_for_spin_speeder * 1.3f);
+            coins_needed_for_spin_speeder = (int)(coins_needed_for_spin_speeder * 1.3f);
         } else {
-            coins_needed_for_spin_speeder = (int)((float)coins_needed_for_spin_speeder*2.1f);
+            coins_needed_for_spin_speeder = (int)(coins_needed_for_spin_speeder*2.1f);
             int temp = coins_needed_for_spin_speeder / 10;
             coins_needed_for_spin_speeder = temp * 10;
         }
@@ -273,10 +273,10 @@ public class PowerUps : MonoBehaviour
         // Up to 10000 the price is scaled by 2.2 and truncated to a multiple of ten, e.g. 80 ->
         // 176 -> 170 -> 374 -> 370. Above 10000 it is scaled by 1.36 with no rounding.
         if(coins_needed_for_greesed_wheel > 10000){
-            coins_needed_for_greesed_wheel = (int)((float)coins_needed_for_greesed_wheel * 1.36f);
+            coins_needed_for_greesed_wheel = (int)(coins_needed_for_greesed_wheel * 1.36f);
         }
         else{
-            coins_needed_for_greesed_wheel = (int)((float)coins_needed_for_greesed_wheel*2.2f);
+            coins_needed_for_greesed_wheel = (int)(coins_needed_for_greesed_wheel*2.2f);
             int temp = coins_needed_for_greesed_wheel / 10;
             coins_needed_for_greesed_wheel = temp * 10;
         }
@@ -377,7 +377,7 @@ public class PowerUps : MonoBehaviour
 		} else if (coins_needed_for_restlessEarner == 960) {
 			coins_needed_for_restlessEarner = 2150;
 		} else {
-			coins_needed_for_restlessEarner = (int)((float)coins_needed_for_restlessEarner * 2.2f);
+			coins_needed_for_restlessEarner = (int)(coins_needed_for_restlessEarner * 2.2f);
 		}
 
 		// Ranges go 1-2, 2-4, 4-8, 8-16, 16-28, then the lower end rises by 10 and the upper end

@@ -307,7 +307,7 @@ public class Spinner : MonoBehaviour
         CalculateRPM();
         LevelUpdate();
         // Displays the angular speed magnitude scaled by 12 as an integer.
-        rpm_text.text = Test.SetNum(((int)(spinner.GetComponent<Rigidbody>().angularVelocity.magnitude*12)));
+        rpm_text.text = Test.SetNum((int)(spinner.GetComponent<Rigidbody>().angularVelocity.magnitude*12));
 
         print("eeeeeeeeeeeeeee  "+max_pitch); 
     }
@@ -349,7 +349,7 @@ public class Spinner : MonoBehaviour
         if (nrOfRotations > best_score)
         {
             PlayerPrefs.SetInt("BestScore", nrOfRotations);
-           (swipes_status_text).gameObject.SetActive(false);
+           swipes_status_text.gameObject.SetActive(false);
             // isBest stays true until StartHiding, so the particle sequence starts once per
             // session even though this check runs every frame.
             if (!isBest)
@@ -377,14 +377,14 @@ public class Spinner : MonoBehaviour
         {
             if (ismusic == true)
                 music.GetComponent<AudioSource>().PlayOneShot(bomb_sound);
-            tempo = (GameObject)Instantiate(sparx, new Vector3(-2f, -8f, 1), Quaternion.identity);
+            tempo = Instantiate(sparx, new Vector3(-2f, -8f, 1), Quaternion.identity);
         }
         yield return new WaitForSeconds(1.0f);
 
         Destroy(tempo);
         if (!game_over_panel.activeSelf)
         {
-            temp1 = (GameObject)Instantiate(sparx, new Vector3(1, -8f, 4), Quaternion.identity);
+            temp1 = Instantiate(sparx, new Vector3(1, -8f, 4), Quaternion.identity);
             if (ismusic == true)
                 music.GetComponent<AudioSource>().PlayOneShot(bomb_sound);
         }
@@ -395,7 +395,7 @@ public class Spinner : MonoBehaviour
         {
             if (ismusic == true)
                 music.GetComponent<AudioSource>().PlayOneShot(bomb_sound);
-            temp2 = (GameObject)Instantiate(sparx, new Vector3(1, -8f, 0), Quaternion.identity);
+            temp2 = Instantiate(sparx, new Vector3(1, -8f, 0), Quaternion.identity);
         }
         yield return new WaitForSeconds(1.0f);
 
@@ -414,20 +414,20 @@ public class Spinner : MonoBehaviour
     private void RightTorque()
     {
         swipe_multiplier = PlayerPrefs.GetInt("SwipMultiplier");
-        spinner.gameObject.GetComponent<Rigidbody>().AddTorque((Vector3.up * Swipemanager.Instance.deltaSwipe.magnitude * 10.0f * Time.deltaTime), ForceMode.VelocityChange);
-        (spinner.transform).gameObject.GetComponent<Rigidbody>().maxAngularVelocity = AngularVelocity();
-        (spinner.transform).gameObject.GetComponent<Rigidbody>().angularDrag = AngularDrag();
+        spinner.GetComponent<Rigidbody>().AddTorque((Vector3.up * Swipemanager.Instance.deltaSwipe.magnitude * 10.0f * Time.deltaTime), ForceMode.VelocityChange);
+        spinner.GetComponent<Rigidbody>().maxAngularVelocity = AngularVelocity();
+        spinner.GetComponent<Rigidbody>().angularDrag = AngularDrag();
         if (ismusic == true)
             droppler.Play();
 
-        print((spinner.transform).gameObject.GetComponent<Rigidbody>().angularDrag);
+        print(spinner.GetComponent<Rigidbody>().angularDrag);
     }
     private void LeftTorque()
     {
         swipe_multiplier = PlayerPrefs.GetInt("SwipMultiplier");
-        (spinner.transform).gameObject.GetComponent<Rigidbody>().AddTorque((Vector3.up * -Swipemanager.Instance.deltaSwipe.magnitude * 10.0f * Time.deltaTime), ForceMode.VelocityChange);
-        (spinner.transform).gameObject.GetComponent<Rigidbody>().maxAngularVelocity = AngularVelocity();
-        (spinner.transform).gameObject.GetComponent<Rigidbody>().angularDrag = AngularDrag();
+        spinner.GetComponent<Rigidbody>().AddTorque((Vector3.up * -Swipemanager.Instance.deltaSwipe.magnitude * 10.0f * Time.deltaTime), ForceMode.VelocityChange);
+        spinner.GetComponent<Rigidbody>().maxAngularVelocity = AngularVelocity();
+        spinner.GetComponent<Rigidbody>().angularDrag = AngularDrag();
         if (ismusic == true)
             droppler.Play();
 
@@ -440,7 +440,7 @@ public class Spinner : MonoBehaviour
     {
         if (swipe_started)
         {
-            if ((spinner.transform).gameObject.GetComponent<Rigidbody>().angularVelocity.magnitude==0)
+            if (spinner.GetComponent<Rigidbody>().angularVelocity.magnitude==0)
             {
 
                 StartCoroutine(ShowGameOver());
@@ -944,10 +944,10 @@ public class Spinner : MonoBehaviour
         end_btn.SetActive(false);
         if (swipe_started)
         {
-            if ((spinner.transform).gameObject.GetComponent<Rigidbody>().angularVelocity.magnitude ==0)
+            if (spinner.GetComponent<Rigidbody>().angularVelocity.magnitude ==0)
             {
                 best_score_text_gameplay.SetActive(false);
-                spinner.gameObject.SetActive(false);
+                spinner.SetActive(false);
                 if (tempo != null)
                 {
                     Destroy(tempo);
@@ -1002,7 +1002,7 @@ public class Spinner : MonoBehaviour
         yield return new WaitForSeconds(0.02f);
         isBest = false;
         game_over_panel.SetActive(false);
-        spinner.gameObject.SetActive(true);
+        spinner.SetActive(true);
         coin.SetActive(true);
         if (ismusic == true)
             music.GetComponent<AudioSource>().PlayOneShot(gift_collection);
@@ -1026,10 +1026,10 @@ public class Spinner : MonoBehaviour
         for (int i = 0; i < count; i++)
         {
             yield return new WaitForSeconds(0.01f);
-            temp[i] = (GameObject)Instantiate(coin, transform.position, Quaternion.identity);
-            temp[i].gameObject.transform.parent = canvas.transform;
-            temp[i].gameObject.transform.localScale = new Vector3(2, 2, 2);
-            temp[i].gameObject.name = i.ToString();
+            temp[i] = Instantiate(coin, transform.position, Quaternion.identity);
+            temp[i].transform.parent = canvas.transform;
+            temp[i].transform.localScale = new Vector3(2, 2, 2);
+            temp[i].name = i.ToString();
             int rand1 = UnityEngine.Random.Range(-30, 65);
             int rand2 = UnityEngine.Random.Range(25,-25);
             temp[i].GetComponent<RectTransform>().anchoredPosition3D=new Vector3(rand1,rand2,0);
@@ -1083,7 +1083,7 @@ public class Spinner : MonoBehaviour
         }
         else
         {
-            current_angular_velocity = 0x1E;
+            current_angular_velocity = 30;
             PlayerPrefs.SetFloat("CurrentAngularVelocity", current_angular_velocity);
         }
         return current_angular_velocity;
@@ -1137,9 +1137,6 @@ public class Spinner : MonoBehaviour
     /// </summary>
     public void OnLevelCLick()
     {
-        int total_spins_in_game = PlayerPrefs.GetInt("TotalSpinsInGame");
-
-
         level_num = PlayerPrefs.GetInt("LevelNum");
        int current_image_sprite_num = PlayerPrefs.GetInt("CurrentSpriteNum");
         level_num++;
@@ -1162,9 +1159,8 @@ public class Spinner : MonoBehaviour
                 PlayerPrefs.SetFloat("ValueForScroll", value_for_scroll);
                
             }
-            value_for_scroll = value_for_scroll + -300f;
-            Vector3 ts = new Vector3(value_for_scroll, 0, 0);
-            content.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(ts.x, ts.y, ts.z);
+            value_for_scroll -= 300f;
+            content.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(value_for_scroll, 0, 0);
             PlayerPrefs.SetFloat("ValueForScroll", value_for_scroll);
             print("coming in to value for scroll *********" + value_for_scroll);
         }
@@ -1204,9 +1200,8 @@ public class Spinner : MonoBehaviour
         {
             if (index == i)
             {
-                Destroy(spinner.gameObject);
-               var go1= Instantiate(FidgetList.instance.fidget_obj_list[i].gameObject, new Vector3(0, -1.5f, -0.04f),Quaternion.identity);
-                spinner = go1.gameObject;
+                Destroy(spinner);
+                spinner = Instantiate(FidgetList.instance.fidget_obj_list[i], new Vector3(0, -1.5f, -0.04f),Quaternion.identity);
                 // The new spinner starts hidden; StartHiding or the next session reactivates it.
                 spinner.SetActive(false);
             }
@@ -1220,8 +1215,8 @@ public class Spinner : MonoBehaviour
     public void StopSpinning()
     {
         stop_spinning = true;
-        (spinner.transform).gameObject.GetComponent<Rigidbody>().maxAngularVelocity = 2;
-        (spinner.transform).gameObject.GetComponent<Rigidbody>().angularDrag =2;
+        spinner.GetComponent<Rigidbody>().maxAngularVelocity = 2;
+        spinner.GetComponent<Rigidbody>().angularDrag =2;
         HoldingDetection.instance.mouse_down = false;
     }
 

@@ -19,7 +19,6 @@ public class Test : MonoBehaviour {
 		instance=this;
 	}
 	void Start () {
-		int a =1347534;
 	}
 
 	void OnApplicationPause(bool val)
