@@ -61,14 +61,14 @@ public class Spinner : MonoBehaviour
         thirtytwosevensixeight, sixtyfivefivethreesix, onethreeonezeroseventwo, twosixtwoonefourfour, fivetwofourtwoeighteight
     }
 
+    float[] speed = new float[10];
+    private int swipe_count;
+    public Text swipes_status_text;
     /// <summary>
     /// Holds spawned coin objects; SpawnCoins caps its count at maxcoins (40), which stays below
     /// this length of 50.
     /// </summary>
-    float[] speed = new float[10];
-    private int swipe_count;
-    public Text swipes_status_text;
-    private GameObject[] temp = new GameObject[50];
+    private GameObject[] spawned_coins = new GameObject[50];
     /// <summary>
     /// Upper bound on coin objects spawned per reward, and the best score above which the progress
     /// slider is resized.
@@ -377,36 +377,36 @@ public class Spinner : MonoBehaviour
         {
             if (ismusic == true)
                 music.GetComponent<AudioSource>().PlayOneShot(bomb_sound);
-            tempo = Instantiate(sparx, new Vector3(-2f, -8f, 1), Quaternion.identity);
+            sparx1 = Instantiate(sparx, new Vector3(-2f, -8f, 1), Quaternion.identity);
         }
         yield return new WaitForSeconds(1.0f);
 
-        Destroy(tempo);
+        Destroy(sparx1);
         if (!game_over_panel.activeSelf)
         {
-            temp1 = Instantiate(sparx, new Vector3(1, -8f, 4), Quaternion.identity);
+            sparx2 = Instantiate(sparx, new Vector3(1, -8f, 4), Quaternion.identity);
             if (ismusic == true)
                 music.GetComponent<AudioSource>().PlayOneShot(bomb_sound);
         }
         yield return new WaitForSeconds(1.0f);
 
-        Destroy(temp1);
+        Destroy(sparx2);
         if (!game_over_panel.activeSelf)
         {
             if (ismusic == true)
                 music.GetComponent<AudioSource>().PlayOneShot(bomb_sound);
-            temp2 = Instantiate(sparx, new Vector3(1, -8f, 0), Quaternion.identity);
+            sparx3 = Instantiate(sparx, new Vector3(1, -8f, 0), Quaternion.identity);
         }
         yield return new WaitForSeconds(1.0f);
 
-        Destroy(temp2);
+        Destroy(sparx3);
         if (!game_over_panel.activeSelf)
         {
             if (swipe_started==true)
             best_score_text_gameplay.SetActive(true);
         }
     }
-    GameObject tempo, temp1, temp2;
+    GameObject sparx1, sparx2, sparx3;
     /// <summary>
     /// Torque is a velocity change scaled by swipe length and frame time, and the spin-speed cap
     /// and drag are re-read from PlayerPrefs on every swipe so upgrades apply immediately.
@@ -948,17 +948,17 @@ public class Spinner : MonoBehaviour
             {
                 best_score_text_gameplay.SetActive(false);
                 spinner.SetActive(false);
-                if (tempo != null)
+                if (sparx1 != null)
                 {
-                    Destroy(tempo);
+                    Destroy(sparx1);
                 }
-                if (temp1 != null)
+                if (sparx2 != null)
                 {
-                    Destroy(temp1);
+                    Destroy(sparx2);
                 }
-                if (temp2 != null)
+                if (sparx3 != null)
                 {
-                    Destroy(temp2);
+                    Destroy(sparx3);
                 }
                 game_over_panel.SetActive(true);
                 swipes_status_text.text =string.Empty;
@@ -1026,15 +1026,15 @@ public class Spinner : MonoBehaviour
         for (int i = 0; i < count; i++)
         {
             yield return new WaitForSeconds(0.01f);
-            temp[i] = Instantiate(coin, transform.position, Quaternion.identity);
-            temp[i].transform.parent = canvas.transform;
-            temp[i].transform.localScale = new Vector3(2, 2, 2);
-            temp[i].name = i.ToString();
+            spawned_coins[i] = Instantiate(coin, transform.position, Quaternion.identity);
+            spawned_coins[i].transform.parent = canvas.transform;
+            spawned_coins[i].transform.localScale = new Vector3(2, 2, 2);
+            spawned_coins[i].name = i.ToString();
             int rand1 = UnityEngine.Random.Range(-30, 65);
             int rand2 = UnityEngine.Random.Range(25,-25);
-            temp[i].GetComponent<RectTransform>().anchoredPosition3D=new Vector3(rand1,rand2,0);
+            spawned_coins[i].GetComponent<RectTransform>().anchoredPosition3D=new Vector3(rand1,rand2,0);
           
-            StartCoroutine(DestroyCoin(temp[i]));
+            StartCoroutine(DestroyCoin(spawned_coins[i]));
         }
     }
 

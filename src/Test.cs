@@ -32,8 +32,8 @@ public class Test : MonoBehaviour {
 			// This only runs after a pause in this session has stored the time. A resume without
 			// an earlier pause skips the reward.
 			if (start) {
-				long tempString = Convert.ToInt64(PlayerPrefs.GetString("sysString"));
-				TimeSpan lastActive = System.DateTime.Now - System.DateTime.FromBinary (tempString);
+				long leaveTime = Convert.ToInt64(PlayerPrefs.GetString("sysString"));
+				TimeSpan lastActive = System.DateTime.Now - System.DateTime.FromBinary (leaveTime);
 
 				// The cast drops partial minutes, so 90 seconds counts as 1. Less than a minute
 				// gives 0, and the panel stays hidden.
